@@ -1,0 +1,24 @@
+using UnityEngine;
+
+[System.Serializable]
+public class BillBoard : MonoBehaviour
+{
+
+    public BillBoard()
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        // Each frame turns this object's forward axis to the main camera's up direction.
+        transform.LookAt(transform.position + (Camera.main.transform.rotation * Vector3.up), (Camera.main.transform.rotation * Vector3.up));
+    }
+
+    public virtual void Main()
+    {
+    }
+}
