@@ -14,8 +14,9 @@ public class BillBoard : MonoBehaviour
 
     public virtual void Update()
     {
-        // Each frame turns this object's forward axis to the main camera's up direction.
-        transform.LookAt(transform.position + (Camera.main.transform.rotation * Vector3.up), (Camera.main.transform.rotation * Vector3.up));
+        // Each frame turns this object's forward axis to the main camera's forward, keeping the
+        // camera's up, so it faces the camera.
+        transform.LookAt(transform.position + (Camera.main.transform.rotation * Vector3.forward), (Camera.main.transform.rotation * Vector3.up));
     }
 
     public virtual void Main()

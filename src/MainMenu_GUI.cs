@@ -149,6 +149,13 @@ public class MainMenu_GUI : MonoBehaviour
 					tabNumber = 1;
 					// Entering settings closes any open quality or resolution list.
 					graphicsSettings = "None";
+					// The settings in force now are what Back puts back and what Apply keeps for
+					// the tabs left unopened.
+					setInitAudio();
+					initQualityLevel = QualitySettings.GetQualityLevel();
+					homeName = PlayerPrefs.GetString("HomePlanetName");
+					noCargoWarning = GlobalFunctions.getCargoWarning();
+					mute = GlobalFunctions.getAudioMute();
 				}
 				
 				if( GUI.Button(new Rect(x,310,200,80), "Instructions")){ //Instructions
@@ -259,8 +266,8 @@ public class MainMenu_GUI : MonoBehaviour
 					tabPos1 = new Rect(28,44,152,54);
 					tabPos2 = new Rect(180,44,152,54);
 					GUI.Label(new Rect(settingsLabelX + 108, settingsX, 200,20 ), "Home Planet Name", normalLabel);
-					// homeName is only loaded when the Gameplay tab button is pressed, and Apply
-					// writes it whatever tab is open.
+					// homeName is loaded as Settings opens and again when the Gameplay tab button is
+					// pressed, and Apply writes it whatever tab is open.
 					homeName = GUI.TextField( new Rect(settingsLabelX+108, settingsX+30, 200, 30), homeName);
 					GUI.Label(new Rect(settingsLabelX,settingsX+70,200,30), "Display \"No Cargo\" Warning" );
 					noCargoWarning = GUI.Toggle(new Rect(settingsLabelX+200,settingsX+70,20,22), noCargoWarning, string.Empty);
@@ -274,9 +281,6 @@ public class MainMenu_GUI : MonoBehaviour
 					tabNumber = 1;
 				}
 				if(GUI.Button(tabPos2, "Audio", tabButton)){
-					// Snapshot of stored volumes for Back; if the audio tab was never opened, Back
-					// restores the last snapshot or 0 values.
-					setInitAudio();
 					tabNumber = 2;
 				}
 				if(GUI.Button(tabPos3, "Gameplay", tabButton)){
@@ -286,8 +290,8 @@ public class MainMenu_GUI : MonoBehaviour
 				}
 				
 				if(GUI.Button(new Rect(settingsLabelX,512-60,100,40), "Back")){
-					// Back does not undo quality or the live volume writes except through
-					// resetAudio, and mute is simply left unapplied.
+					// Back puts quality and the live volume writes back as they were when Settings
+					// opened, and mute is simply left unapplied.
 					resetResolution();
 					resetQuality();
 					resetAudio();
@@ -352,9 +356,9 @@ public class MainMenu_GUI : MonoBehaviour
 	}
 	
 	virtual public void resetQuality(){
-		// Only re-reads the current level into initQualityLevel; the quality chosen in the list is
-		// not reverted.
-		initQualityLevel = QualitySettings.GetQualityLevel();
+		// The quality chosen in the list applied at once; this puts back the level saved when
+		// Settings opened.
+		QualitySettings.SetQualityLevel(initQualityLevel, true);
 	}
 	
 	/// <summary>

@@ -92,13 +92,14 @@ public class ShipControls : MonoBehaviour {
 					turnPathOn(false);
 				}
 				else {
-					// The route line has three points: the ship, the hover point above the target
-					// at height 2, and the target planet's centre.
+					// The route line is shown through three points: the ship, the hover point above
+					// the target at height 2, and the target planet's centre.
 					path.SetPosition(0, transform.position);
 					var targetpos = targetPosition;
 					
 					path.SetPosition(1, targetpos);
 					path.SetPosition(2, target.transform.position);
+					turnPathOn(true);
 					
 					hasNewTarget = true;
 				}

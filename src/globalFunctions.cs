@@ -281,11 +281,11 @@ public class GlobalFunctions : MonoBehaviour
         foreach (var planet in planets)
         {
             thisPlanet = (PlanetControls)(planet).GetComponent(typeof(PlanetControls));
-            // Each planet's old stock is cleared before new stock is drawn, then its sought
-            // resource is chosen from the fresh state.
+            // Demand moves on first, because the new prices read currentSeekingResource; then the
+            // old stock is cleared and new stock drawn.
+            thisPlanet.setSeekingResource();
             thisPlanet.availableResources("clear");
             thisPlanet.availableResources("new");
-            thisPlanet.setSeekingResource();
         }
     }
 

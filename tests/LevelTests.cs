@@ -9,6 +9,14 @@ public class LevelTests : Play
 {
     static bool Glows(PlanetControls planet) => planet.getChildByTag("PlanetSelect").renderer.enabled;
 
+    /// <summary>The type the planet buys this turn, as its tooltip tells it.</summary>
+    string BuyingNow(PlanetControls planet)
+    {
+        Send(planet, "OnMouseOver");
+        string[] lines = Regex.Match(screen, "[^\n]*toolTipContent").Value.Split("\\n");
+        return lines[Array.IndexOf(lines, "Buying now:") + 1];
+    }
+
     /// <summary>Waits for the clutter spawn to launch one, at most 600 seconds.</summary>
     ClutterControls NextClutter()
     {
@@ -67,7 +75,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void EndTurnFliesTheShipAndGrowsTheLoan()
+    public void EndTurnFliesTheShipGrowsTheLoanAndMarksUpWhatEachPlanetBuysNow()
     {
         NewGame();
         PlanetControls away = Away;
@@ -82,6 +90,26 @@ public class LevelTests : Play
         Assert.Contains("\"Turns Left: 29\"", screen);
         Assert.Contains("\"Loan : $4400\"", screen);
         Assert.Contains("route off", Run("objects Ship"));
+        foreach (PlanetControls planet in All<PlanetControls>())
+        {
+            string buying = BuyingNow(planet);
+            foreach (DictionaryEntry good in planet.currentTurnResourceValues)
+            {
+                object[] range = (object[])GlobalVariables.resourceValues[good.Key];
+                float factor = Equals(range[2], buying) ? 1.3f : Equals(range[2], planet.planetType) ? 0.7f : 1;
+                Assert.InRange((int)good.Value, (int)((int)range[0] * factor), (int)((int)range[1] * factor));
+            }
+        }
+    }
+
+    [Fact]
+    public void TheRouteShowsAgainForTheNextTurnsTarget()
+    {
+        NewGame();
+        Target(Away);
+        EndTurn();
+        Target(Home);
+        Assert.Contains("route on", Run("objects Ship"));
     }
 
     [Fact]
@@ -248,7 +276,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void PlanetsTakeTheirLooks()
+    public void PlanetsTakeTheirLooksAndHalosFaceTheCamera()
     {
         NewGame();
         Run("step");
@@ -259,6 +287,7 @@ public class LevelTests : Play
             Assert.Equal(scale.x, scale.z);
             BillBoard halo = All<BillBoard>().Single(b => b.transform.parent == planet.transform);
             Assert.Equal(planet.renderer.materials[planet.haloColorIndex].color, halo.renderer.material.color);
+            Assert.True(halo.transform.rotation * Vector3.forward == Camera.main.transform.rotation * Vector3.forward);
         }
     }
 

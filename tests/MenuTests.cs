@@ -92,6 +92,23 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void BackFromAnyTabLeavesTheSettingsAsTheyWereWhenSettingsOpened()
+    {
+        Menu();
+        Run("click Settings", "click Back");
+        Assert.Equal(1, GlobalFunctions.getAudioMusic());
+        Run("click Settings", "click Audio");
+        Run($"set #{At("Music Volume") + 1} 0.2", "click Graphics", "click Audio", "click Back");
+        Assert.Equal(1, GlobalFunctions.getAudioMusic());
+        Run("click Settings", "click Quality", "click Fast", "click Back");
+        Assert.Equal(3, QualitySettings.GetQualityLevel());
+        Run("click Settings", "click Quality", "click Fast", "click Apply");
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal("Home", PlayerPrefs.GetString("HomePlanetName"));
+        Assert.True(GlobalFunctions.getCargoWarning());
+    }
+
+    [Fact]
     public void InstructionsPageThroughSevenCategories()
     {
         Menu();
