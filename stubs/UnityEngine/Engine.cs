@@ -27,7 +27,7 @@ namespace UnityEngine
     public static class Engine
     {
         /// <summary>Seconds a frame moves the game clock on at a timeScale of 1.</summary>
-        public const float Step = 0.1f;
+        const float Step = 0.1f;
 
         sealed class Routine
         {
