@@ -124,8 +124,8 @@ public class InGameGui : MonoBehaviour
                 playSound("shipTravel");
             }
         }
-        // On the final turn E ends the game regardless of the pause state.
-        if (eKey && lastTurn)
+        // On the final turn E ends the game, like the End Game button, only while not paused.
+        if (eKey && lastTurn && !GlobalVariables.paused)
         {
             menuDir = "down";
             GlobalFunctions.endGame();

@@ -251,6 +251,7 @@ public class LevelTests : Play
         int score = GlobalVariables.currentFunds - GlobalVariables.currentLoan;
         Run("key e", "step 30");
         Assert.Contains($"\"{score}\" [normalLabel]", screen);
+        Run("key e", "step 30");
         Assert.Equal(new[] { score }, GlobalFunctions.getHighScore());
         Assert.Contains("\"Turns Left: 30\"", Run("click Play Again", "step"));
     }
