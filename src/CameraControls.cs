@@ -11,7 +11,7 @@ public class CameraControls : MonoBehaviour
 
     Vector3 startPosition;
 
-    int startCameraSize;
+    float startCameraSize;
 
     Quaternion startRotation;
 
@@ -31,8 +31,7 @@ public class CameraControls : MonoBehaviour
     {
         startPosition = transform.position;
 
-        // Truncated to int, so a start size of 5.7 is recorded as 5.
-        startCameraSize = (int)Camera.main.orthographicSize;
+        startCameraSize = Camera.main.orthographicSize;
 
         startRotation = transform.localRotation;
 
@@ -210,7 +209,9 @@ public class CameraControls : MonoBehaviour
 	{
 		if (((dir) == "in"))
         {
-            setCameraSpeed(newPosition);
+            // The speed comes from the distance to the new target's zoom point, 4 units in front
+            // of it on negative z, where zoomIn moves the camera.
+            setCameraSpeed(zoomToObject.transform.position - new Vector3(0, 0, 4));
 			zooming = "in";
         }
 		else

@@ -89,10 +89,9 @@ public class InGameGui : MonoBehaviour
         var eKey = Input.GetKeyDown("e");
         var bKey = Input.GetKeyDown("b");
         GameObject[] shipList;
-        // Escape while paused starts the slide-up and resumes at once; the later resume in
-        // moveMenu then runs again when the slide ends.
+        // Escape while paused starts the slide-up, like Resume Game; moveMenu resumes when the
+        // slide ends.
         if (escapeKey && GlobalVariables.paused) {
-            GlobalFunctions.resumeGame();
             menuDir = "up";
         }
         else if (escapeKey && !GlobalVariables.paused) {
@@ -111,8 +110,8 @@ public class InGameGui : MonoBehaviour
             }
         }
         // The E shortcut follows the same rules as the End Turn button: not paused, level not
-        // completed, and every ship has a new target.
-        if (eKey && !GlobalVariables.paused && !RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") && GlobalFunctions.checkAllShipsNewTarget())
+        // completed, no turn already ending, not the last turn, and every ship has a new target.
+        if (eKey && !GlobalVariables.paused && !GlobalVariables.endTurn && !lastTurn && !RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") && GlobalFunctions.checkAllShipsNewTarget())
         {
             if (checkNoCargoWarning())
             {
@@ -293,10 +292,12 @@ public class InGameGui : MonoBehaviour
                 GUI.Label(new Rect(0, 50, 256, 40), score.ToString(), normalLabelBold);
                 if (GUI.Button(restartButton, "Play Again")) {
                     GlobalFunctions.resumeGame();
+                    GlobalFunctions.destroyClutter();
                     Application.LoadLevel(Application.loadedLevel);
                 }
                 if (GUI.Button(playButton, "Quit")) {
                     GlobalFunctions.resumeGame();
+                    GlobalFunctions.destroyClutter();
                     Application.LoadLevel("MainMenu");
                 }
                 GUI.EndGroup();

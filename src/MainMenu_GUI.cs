@@ -39,11 +39,10 @@ public class MainMenu_GUI : MonoBehaviour
 			GlobalFunctions.setAudioMute(false);
 		
 		//set velues for initial game start
-		if(GlobalFunctions.getAudioMusic()==0f)
+		// Only a volume never stored becomes 1, so a saved 0 is kept.
+		if(!PlayerPrefs.HasKey("AudioMusic"))
 			GlobalFunctions.setAudioMusic(1);
-		// A stored volume of 0 is treated as never set and becomes 1, so a player who saved 0 gets
-		// full volume again on the next launch.
-		if(GlobalFunctions.getAudioGame()==0f)
+		if(!PlayerPrefs.HasKey("AudioGame"))
 			GlobalFunctions.setAudioGame(1);	
 		
 		// MainMenu_GUI_Instuctions reads this string, so the two screens are switched only by its
@@ -79,8 +78,9 @@ public class MainMenu_GUI : MonoBehaviour
 		fullScreen = Screen.fullScreen;
 		resolutions = Screen.resolutions;
 		resLength = resolutions.Length;
-		// No break, so the last matching entry wins; if none matches, selectedResolution stays
-		// default and Apply would pass its zero width and height.
+		// No break, so the last matching entry wins; if none matches, the screen's own size set by
+		// resetResolution stays selected for Apply.
+		resetResolution();
 		for (int i=0 ; i< resLength ; i++){
 			if (Screen.width == resolutions[i].width && Screen.height == resolutions[i].height){
 				selectedResIndex=i;
@@ -362,12 +362,15 @@ public class MainMenu_GUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clears only the pending selection, so no row uses the selected style; the screen resolution
-	/// itself is unchanged.
+	/// Clears the pending selection, so no row uses the selected style and Apply keeps the screen's
+	/// size and mode; the screen resolution itself is unchanged.
 	/// </summary>
 	virtual public void resetResolution(){
 		//went with simple solution of resetting the resolution selection, not the actual screen resolution
 		selectedResIndex=-1;
+		selectedResolution.width = Screen.width;
+		selectedResolution.height = Screen.height;
+		fullScreen = Screen.fullScreen;
 	}
 
 }

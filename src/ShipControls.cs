@@ -662,9 +662,9 @@ public class ShipControls : MonoBehaviour {
 	}
 	
 	public virtual int getNextContainersCost () {
-		// This previews the total if one more container is added. With 2 containers and costs at
-		// 4000, it gives 4000 + 9000 = 13000.
-		return containerCosts + baseContainerCost*((numberOfContainers + 1)*(numberOfContainers + 1));
+		// This previews the pending price if one more container is added. With 2 bought and none
+		// pending, it gives 0 + 9000 = 9000.
+		return getContainersCost() + baseContainerCost*((numberOfContainers + 1)*(numberOfContainers + 1));
 	}
 	
 	public virtual void resetContainerCosts () {

@@ -249,6 +249,8 @@ public class LevelTests : Play
         Assert.Contains("\"Turns Left: 0\"", screen);
         Assert.Contains("Button \"End Game\"", screen);
         int score = GlobalVariables.currentFunds - GlobalVariables.currentLoan;
+        GlobalFunctions.setCargoWarning(false);
+        Target(Away);
         Run("key e", "step 30");
         Assert.Contains($"\"{score}\" [normalLabel]", screen);
         Run("key e", "step 30");

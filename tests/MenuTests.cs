@@ -52,13 +52,18 @@ public class MenuTests : Play
     [Fact]
     public void GraphicsQualityAppliesOnClickAndResolutionOnApply()
     {
+        Screen.SetResolution(1000, 700, false);
         Menu();
+        Run("click Settings", "click Apply");
+        Assert.Equal(1000, Screen.width);
+        Run("click Settings", "click Resolution", "click 1280x720", "click Back", "click Settings", "click Apply");
+        Assert.Equal(1000, Screen.width);
         Run("click Settings", "click Quality", "click Fastest");
         Assert.Equal(0, QualitySettings.GetQualityLevel());
         Assert.Contains("\"Fastest\" [disabledButton]", screen);
         Run("click Resolution", "click 1280x720");
         Run($"set #{At("Toggle")} True");
-        Assert.Equal(1024, Screen.width);
+        Assert.Equal(1000, Screen.width);
         Assert.Contains("1280x720 full screen", Run("click Apply"));
         Assert.Equal(720, Screen.height);
     }

@@ -17,7 +17,8 @@ public class RuleTests : Play
         Target(Away);
         Assert.DoesNotContain("Warning !", Run("click End Turn"));
         Assert.True(GlobalVariables.endTurn);
-        Run("step 25", "key e", "step");
+        Run("key e", "step 25", "key e", "step");
+        Assert.Contains("\"Loan : $4400\"", screen);
         Assert.Contains("\"End Turn\" [disabledButton]", screen);
         Assert.Contains("\"Turns Left: 29\"", screen);
     }
@@ -94,5 +95,7 @@ public class RuleTests : Play
         Run("click Buy", "step 15");
         Assert.Equal(500, GlobalVariables.currentFunds);
         Assert.Contains("\"Total Space : 120\"", screen);
+        GlobalVariables.currentFunds = 4000;
+        Assert.Contains("Button \"Add Container\"", Run("click Upgrade", "step 2"));
     }
 }
