@@ -114,9 +114,9 @@ public class GlobalFunctions : MonoBehaviour
 
         PlanetControls thisPlanet;
 
-        foreach (var planet in selectCircles)
+        foreach (var selectCircle in selectCircles)
         {
-            ((((planet).GetComponent(typeof(Renderer)))) as Renderer).enabled = false;
+            ((((selectCircle).GetComponent(typeof(Renderer)))) as Renderer).enabled = false;
         }
 
         foreach (var planet in planets)
@@ -171,7 +171,7 @@ public class GlobalFunctions : MonoBehaviour
 
     public static bool checkAllShipsHaveCargo()
     {
-        var shipsfullCargo = 0;
+        var shipsWithCargo = 0;
         var allShipsHaveCargo = false;
 
         var ships = GameObject.FindGameObjectsWithTag("Ship");
@@ -180,12 +180,12 @@ public class GlobalFunctions : MonoBehaviour
         {
             if (((ShipControls)(ship).GetComponent(typeof(ShipControls))).getUsedCargoSpace() > 0)
             {
-                shipsfullCargo++;
+                shipsWithCargo++;
             }
         }
 
         // Also true when there are no ships at all.
-        if (ships.Length == shipsfullCargo)
+        if (ships.Length == shipsWithCargo)
         {
             allShipsHaveCargo = true;
         }
@@ -212,11 +212,11 @@ public class GlobalFunctions : MonoBehaviour
 
     public static void destroyClutter()
     {
-        var clutter1 = GameObject.FindGameObjectsWithTag("Explosion");
+        var explosions = GameObject.FindGameObjectsWithTag("Explosion");
 
-        for (var i1 = 0; i1 < clutter1.Length; i1++)
+        for (var i = 0; i < explosions.Length; i++)
         {
-            Destroy(clutter1[i1]);
+            Destroy(explosions[i]);
         }
     }
 

@@ -48,7 +48,7 @@ public class InGameGui : MonoBehaviour
 
     private string toolTipContent;
 
-    private int t;
+    private int menuTop;
 
     private AudioClip buySellSound;
 
@@ -56,9 +56,9 @@ public class InGameGui : MonoBehaviour
 
     public InGameGui()
     {
-        // guiStartTop is still zero here because Start has not run yet, so t begins at 0 rather
-        // than off screen.
-        t = guiStartTop;
+        // guiStartTop is still zero here because Start has not run yet, so menuTop begins at 0
+        // rather than off screen.
+        menuTop = guiStartTop;
         buySellSound = new AudioClip();
         shipTravel = new AudioClip();
     }
@@ -144,13 +144,13 @@ public class InGameGui : MonoBehaviour
         disabledButton = GUI.skin.GetStyle("disabledButton"),
         warningGUI = GUI.skin.GetStyle("warningPanel"),
         warningGUILabel = GUI.skin.GetStyle("warningLabel"),
-        toolTipTitle = GUI.skin.GetStyle("toolTipTitle"),
-        toolTipContent = GUI.skin.GetStyle("toolTipContent"),
+        toolTipTitleStyle = GUI.skin.GetStyle("toolTipTitle"),
+        toolTipContentStyle = GUI.skin.GetStyle("toolTipContent"),
         audioToggle = GUI.skin.GetStyle("audioToggle");
         if (menuDir == "up" || menuDir == "down") moveMenu();
         var guiCenterX = (Screen.width / 2);
         var guiCenterY = (Screen.height / 2);
-        var playButton = new Rect(guiCenterX - 75, guiCenterY + 20, 150, 30);
+        var quitButton = new Rect(guiCenterX - 75, guiCenterY + 20, 150, 30);
         if (!GlobalVariables.paused && !menuMoving) {
             GUIStyle topLeft = GUI.skin.GetStyle("topLeft"),
             topRight = GUI.skin.GetStyle("topRight");
@@ -263,7 +263,7 @@ public class InGameGui : MonoBehaviour
                 GUI.BeginGroup(new Rect(guiCenterX - 128, groupTop, 256, 256));
                 var resumeButton = new Rect(53, 26, 150, 60);
                 restartButton = new Rect(53, 100, 150, 60);
-                playButton = new Rect(53, 174, 150, 60);
+                quitButton = new Rect(53, 174, 150, 60);
                 GUI.Box(new Rect(0, 0, 256, 256), "");
                 if (GUI.Button(resumeButton, "Resume Game")) menuDir = "up";
                 if (GUI.Button(restartButton, "Restart")) {
@@ -273,7 +273,7 @@ public class InGameGui : MonoBehaviour
                     GlobalFunctions.destroyClutter();
                     Application.LoadLevel(Application.loadedLevel);
                 }
-                if (GUI.Button(playButton, "Quit")) {
+                if (GUI.Button(quitButton, "Quit")) {
                     GlobalFunctions.resumeGame();
                     GlobalFunctions.destroyClutter();
                     Application.LoadLevel("MainMenu");
@@ -282,7 +282,7 @@ public class InGameGui : MonoBehaviour
             }
             else if (GlobalVariables.paused && RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") || menuMoving && menuDir == "up") {
                 restartButton = new Rect(53, 100, 150, 60);
-                playButton = new Rect(53, 174, 150, 60);
+                quitButton = new Rect(53, 174, 150, 60);
                 GUI.BeginGroup(new Rect(guiCenterX - 128, groupTop, 256, 256));
                 GUI.Box(new Rect(0, 0, 256, 256), "");
                 // The final score is net worth: funds minus the outstanding loan, which can be
@@ -295,7 +295,7 @@ public class InGameGui : MonoBehaviour
                     GlobalFunctions.destroyClutter();
                     Application.LoadLevel(Application.loadedLevel);
                 }
-                if (GUI.Button(playButton, "Quit")) {
+                if (GUI.Button(quitButton, "Quit")) {
                     GlobalFunctions.resumeGame();
                     GlobalFunctions.destroyClutter();
                     Application.LoadLevel("MainMenu");
@@ -316,8 +316,8 @@ public class InGameGui : MonoBehaviour
             if (!(toolTipLeft <= Screen.width - toolTipWidth)) toolTipLeft -= toolTipWidth + 2;
             GUI.BeginGroup(new Rect(toolTipLeft, toolTipTop, toolTipWidth, toolTipWidth));
             GUI.Box(new Rect(0, 0, toolTipWidth, toolTipWidth), "");
-            GUI.Label(new Rect(10, 10, toolTipWidth, 20), this.toolTipTitle, toolTipTitle);
-            GUI.Label(new Rect(10, 30, toolTipWidth, 160), this.toolTipContent, toolTipContent);
+            GUI.Label(new Rect(10, 10, toolTipWidth, 20), this.toolTipTitle, toolTipTitleStyle);
+            GUI.Label(new Rect(10, 30, toolTipWidth, 160), this.toolTipContent, toolTipContentStyle);
             GUI.EndGroup();
         }
     }
@@ -332,32 +332,32 @@ public class InGameGui : MonoBehaviour
     public virtual void moveMenu()
     {
         if (menuDir == "down")
-            if (t < guiEndTop)
+            if (menuTop < guiEndTop)
             {
                 // Each frame moves a thirtieth of the travel distance, so the slide takes about 30
                 // OnGUI calls; with -256 and 256 that is 512 / 30 = 17 pixels per step using
-                // integer division. The loop stops once t reaches or passes guiEndTop, so it may
-                // overshoot by up to one step.
-                t += -(guiStartTop - guiEndTop) / 30;
-                groupTop = t;
+                // integer division. The loop stops once menuTop reaches or passes guiEndTop, so it
+                // may overshoot by up to one step.
+                menuTop += -(guiStartTop - guiEndTop) / 30;
+                groupTop = menuTop;
                 menuMoving = true;
             }
-            else if (t >= guiEndTop)
+            else if (menuTop >= guiEndTop)
             {
                 menuMoving = false;
                 menuDir = null;
             }
         if (menuDir == "up")
-            if (t > guiStartTop)
+            if (menuTop > guiStartTop)
             {
-                // Mirrors the downward step; once t is at or above guiStartTop again the menu is
-                // hidden and the game resumes, which is why Resume only sets menuDir to "up"
+                // Mirrors the downward step; once menuTop is at or above guiStartTop again the menu
+                // is hidden and the game resumes, which is why Resume only sets menuDir to "up"
                 // instead of resuming directly.
-                t -= -(guiStartTop - guiEndTop) / 30;
-                groupTop = t;
+                menuTop -= -(guiStartTop - guiEndTop) / 30;
+                groupTop = menuTop;
                 menuMoving = true;
             }
-            else if (t <= guiStartTop)
+            else if (menuTop <= guiStartTop)
             {
                 menuMoving = false;
                 menuDir = null;

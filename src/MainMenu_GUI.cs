@@ -116,7 +116,7 @@ public class MainMenu_GUI : MonoBehaviour
 		GUIStyle bigTitleText  = GUI.skin.GetStyle("middleLabelBig");
 		
 		// Vertical offset inside the 512x512 panel where settings rows start.
-		int settingsX = 128; //- is top for GUI.panel
+		int settingsTop = 128; //- is top for GUI.panel
 		int settingsLabelX = 48;
 		int screenMidX = Screen.width/2;
 		int screenMidY = Screen.height/2;
@@ -182,13 +182,13 @@ public class MainMenu_GUI : MonoBehaviour
 					tabPos2 = new Rect(180,44,152,54);
 					tabPos3 = new Rect(332,44,152,54);
 					
-					Rect tab1Pos1 = new Rect(24,settingsX,200,80);
-					Rect tab1Pos2 = new Rect(24,settingsX+80,200,80);
+					Rect tab1Pos1 = new Rect(24,settingsTop,200,80);
+					Rect tab1Pos2 = new Rect(24,settingsTop+80,200,80);
 					int selectAdjust = 20;
 					if(GUI.Button(tab1Pos1, "Quality"))
 						graphicsSettings = "Quality";
 					if(graphicsSettings=="Quality"){
-						GUI.BeginGroup(new Rect(306,settingsX,256,256));
+						GUI.BeginGroup(new Rect(306,settingsTop,256,256));
 						var qualitySettings = QualitySettings.names;
 						GUILayout.BeginVertical();
 						for( var i=0;i<qualitySettings.Length;i++){
@@ -211,13 +211,13 @@ public class MainMenu_GUI : MonoBehaviour
 					
 					//Not avilable for WebLaunch
 					if(!GlobalFunctions.isPlayerType("Web")){
-						GUI.Label(new Rect(settingsLabelX,settingsX+80*2,100,20), "Full Screen :");
-						fullScreen = GUI.Toggle(new Rect(settingsLabelX+100,settingsX+158,20,22), fullScreen, string.Empty);
+						GUI.Label(new Rect(settingsLabelX,settingsTop+80*2,100,20), "Full Screen :");
+						fullScreen = GUI.Toggle(new Rect(settingsLabelX+100,settingsTop+158,20,22), fullScreen, string.Empty);
 						
 						if(GUI.Button(tab1Pos2, "Resolution"))
 							graphicsSettings = "Resolution";
 						if(graphicsSettings=="Resolution"){
-							GUI.BeginGroup(new Rect(306,settingsX,256,256));
+							GUI.BeginGroup(new Rect(306,settingsTop,256,256));
 							scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(180), GUILayout.Height(256));
 							for (var i = 0 ; i < resolutions.Length ; i++){
 								var tempRes = (resolutions[i].width + "x" + resolutions[i].height);
@@ -247,14 +247,14 @@ public class MainMenu_GUI : MonoBehaviour
 					GUI.Box(new Rect(0,0,512,512), string.Empty, audioPanel);
 					tabPos1 = new Rect(28,44,152,54);
 					tabPos3 = new Rect(332,44,152,54);
-					GUI.Label(new Rect(settingsLabelX,settingsX+40,100,20), "Music Volume :");
-						musicVolume = GUI.HorizontalSlider(new Rect(settingsLabelX+100,settingsX+40,200,20),musicVolume,0,1);
-						GUI.Label(new Rect(settingsLabelX+340,settingsX+40,100,20), (Mathf.RoundToInt(musicVolume*100).ToString() + "%"));
-					GUI.Label(new Rect(settingsLabelX,settingsX+80,100,20), "Game Volume :");
-						gameVolume = GUI.HorizontalSlider(new Rect(settingsLabelX+100,settingsX+80,200,20),gameVolume,0,1);
-						GUI.Label(new Rect(settingsLabelX+340,settingsX+80,100,20), (Mathf.RoundToInt(gameVolume*100).ToString() + "%"));
-					GUI.Label(new Rect(settingsLabelX,settingsX+120,100,20), "Mute :");
-						mute = GUI.Toggle(new Rect(settingsLabelX+100,settingsX+118,20,22), mute, string.Empty);
+					GUI.Label(new Rect(settingsLabelX,settingsTop+40,100,20), "Music Volume :");
+						musicVolume = GUI.HorizontalSlider(new Rect(settingsLabelX+100,settingsTop+40,200,20),musicVolume,0,1);
+						GUI.Label(new Rect(settingsLabelX+340,settingsTop+40,100,20), (Mathf.RoundToInt(musicVolume*100).ToString() + "%"));
+					GUI.Label(new Rect(settingsLabelX,settingsTop+80,100,20), "Game Volume :");
+						gameVolume = GUI.HorizontalSlider(new Rect(settingsLabelX+100,settingsTop+80,200,20),gameVolume,0,1);
+						GUI.Label(new Rect(settingsLabelX+340,settingsTop+80,100,20), (Mathf.RoundToInt(gameVolume*100).ToString() + "%"));
+					GUI.Label(new Rect(settingsLabelX,settingsTop+120,100,20), "Mute :");
+						mute = GUI.Toggle(new Rect(settingsLabelX+100,settingsTop+118,20,22), mute, string.Empty);
 					// Volumes are stored every frame the audio tab is open, so MusicPlayer hears
 					// slider moves live; Back restores the values saved by setInitAudio.
 					GlobalFunctions.setAudioMusic(musicVolume);
@@ -265,12 +265,12 @@ public class MainMenu_GUI : MonoBehaviour
 					GUI.Box(new Rect(0,0,512,512), string.Empty, gamePanel);
 					tabPos1 = new Rect(28,44,152,54);
 					tabPos2 = new Rect(180,44,152,54);
-					GUI.Label(new Rect(settingsLabelX + 108, settingsX, 200,20 ), "Home Planet Name", normalLabel);
+					GUI.Label(new Rect(settingsLabelX + 108, settingsTop, 200,20 ), "Home Planet Name", normalLabel);
 					// homeName is loaded as Settings opens and again when the Gameplay tab button is
 					// pressed, and Apply writes it whatever tab is open.
-					homeName = GUI.TextField( new Rect(settingsLabelX+108, settingsX+30, 200, 30), homeName);
-					GUI.Label(new Rect(settingsLabelX,settingsX+70,200,30), "Display \"No Cargo\" Warning" );
-					noCargoWarning = GUI.Toggle(new Rect(settingsLabelX+200,settingsX+70,20,22), noCargoWarning, string.Empty);
+					homeName = GUI.TextField( new Rect(settingsLabelX+108, settingsTop+30, 200, 30), homeName);
+					GUI.Label(new Rect(settingsLabelX,settingsTop+70,200,30), "Display \"No Cargo\" Warning" );
+					noCargoWarning = GUI.Toggle(new Rect(settingsLabelX+200,settingsTop+70,20,22), noCargoWarning, string.Empty);
 					
 					
 				}
@@ -315,9 +315,9 @@ public class MainMenu_GUI : MonoBehaviour
 				
 				//need to check that the playerprefs exist first, otherwise system.InvalidCastException
 				if(PlayerPrefsX.GetIntArray("HighScores") !=null){
-					var heighScoreArray = GlobalFunctions.getHighScore();
+					var highScoreArray = GlobalFunctions.getHighScore();
 					int highScoreY=80; //starting external point
-					foreach(int i in heighScoreArray){
+					foreach(int i in highScoreArray){
 						GUI.Label(new Rect(0,highScoreY,512,20),i.ToString(),normalLabel);
 						highScoreY+=20;
 					}

@@ -119,9 +119,9 @@ public class PlanetControls : MonoBehaviour
         hasRing = UnityEngine.Random.value > 0.5f;
         rotateDir = UnityEngine.Random.value > 0.5f;
         // The halo is parented to the planet so it follows its position and spin.
-        GameObject newObj = (GameObject)UnityEngine.Object.Instantiate(halo, transform.position, transform.rotation);
-        newObj.transform.parent = transform;
-        newObj.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+        GameObject newHalo = (GameObject)UnityEngine.Object.Instantiate(halo, transform.position, transform.rotation);
+        newHalo.transform.parent = transform;
+        newHalo.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
         if (hasRing)
         {
             // Throws if no child carries the PlanetRing tag and a ring was rolled.
@@ -169,7 +169,7 @@ public class PlanetControls : MonoBehaviour
         }
 
         // haloColorIndex must be a valid index into this renderer's materials, or this throws.
-        newObj.renderer.material.color = this.renderer.materials[haloColorIndex].color;
+        newHalo.renderer.material.color = this.renderer.materials[haloColorIndex].color;
         // Two calls are needed: the first moves the empty next-turn pick into
         // currentSeekingResource, the second picks a new next-turn type, so both are filled before
         // prices are made.
@@ -603,11 +603,11 @@ public class PlanetControls : MonoBehaviour
                 currentTurnResourceValues[selectedResource]);
         int funds = GlobalVariables.currentFunds;
         // funds / costOfOne is already integer division, so the floor has no further effect.
-        int max1 = Mathf.FloorToInt((float)(funds / costOfOne));
+        int maxAffordable = Mathf.FloorToInt((float)(funds / costOfOne));
         int availableSpace =
             ((ShipControls)dockedShip.GetComponent(
                 typeof(ShipControls))).availableSpace();
-        int max2 = Mathf.Min(availableSpace, max1);
+        int max2 = Mathf.Min(availableSpace, maxAffordable);
         maxSellable = max2;
     }
 

@@ -290,11 +290,11 @@ public class ShipControls : MonoBehaviour {
 			if (detailsVisible) {
 				var xPos = Screen.width / 2;
 				var yPos = Screen.height / 2;
-				var divide = 100;
+				var rowTop = 100;
 				
 				var rectLevel = new Rect(0,0,256,256);
-				var rectEvolve = new Rect(10,256,100,30);
-				var rectClose = new Rect(146,256,100,30);
+				var rectClose = new Rect(10,256,100,30);
+				var rectUpgrade = new Rect(146,256,100,30);
 			
 				GUI.BeginGroup (new Rect (Screen.width-276, Screen.height/2-128, 256, 286));
 				if (displayWindow == "ShipDetails") {
@@ -306,10 +306,10 @@ public class ShipControls : MonoBehaviour {
 				
 					GUI.Label(new Rect(16,68,224,30), "Cargo");
 					
-					if(GUI.Button (rectEvolve, "Close", buttonStyle)) {
+					if(GUI.Button (rectClose, "Close", buttonStyle)) {
 						closeTrade();
 					}	
-					if(GUI.Button (rectClose, "Upgrade", buttonStyle)) {
+					if(GUI.Button (rectUpgrade, "Upgrade", buttonStyle)) {
 						resetContainerCosts();
 						toggleHolograph(true);
 						displayWindow = "ShipUpgrade";
@@ -323,8 +323,8 @@ public class ShipControls : MonoBehaviour {
 					// Rows start at y 100 and step 22 pixels. Resources with zero units keep their
 					// entry but are not drawn.
 					foreach (DictionaryEntry entry in shipCargo) {
-						var cargoRect = new Rect(16,divide,180,20);
-						var sellRect = new Rect(196,divide-3,44,26);
+						var cargoRect = new Rect(16,rowTop,180,20);
+						var sellRect = new Rect(196,rowTop-3,44,26);
 						IList array = entry.Value as IList;
 						
 						var amount = System.Convert.ToInt32(array[0]);
@@ -349,7 +349,7 @@ public class ShipControls : MonoBehaviour {
 							}
 							
 							
-							divide += 22;
+							rowTop += 22;
 						}
 					}
 				}
@@ -358,7 +358,7 @@ public class ShipControls : MonoBehaviour {
 					
 					var maxSelling = maxSellable(selectedResource);
 					
-					if(GUI.Button (rectEvolve, "Close", buttonStyle)) closeTrade();	
+					if(GUI.Button (rectClose, "Close", buttonStyle)) closeTrade();	
 					
 					GUI.Label(new Rect(16,40,224,20), selectedResource);
 					
@@ -397,7 +397,7 @@ public class ShipControls : MonoBehaviour {
 				
 					GUI.Label(new Rect(16,68,224,30), "Total Space : " + totalCargoSpace);
 					
-					if(GUI.Button (rectEvolve, "Close", buttonStyle)) {
+					if(GUI.Button (rectClose, "Close", buttonStyle)) {
 						closeTrade();	
 					}	
 					
@@ -599,11 +599,11 @@ public class ShipControls : MonoBehaviour {
 			// 3.
 			var newZPos = zDist + numberOfContainers*0.14f;
 			
-			var container2 = (Transform)Instantiate(container,new Vector3(transform.position.x,transform.position.y,transform.position.z),transform.rotation);
-			container2.parent = transform;
-			Vector3 containerPos = container2.localPosition;
+			var newContainer = (Transform)Instantiate(container,new Vector3(transform.position.x,transform.position.y,transform.position.z),transform.rotation);
+			newContainer.parent = transform;
+			Vector3 containerPos = newContainer.localPosition;
 			containerPos.z = -newZPos;
-			container2.localPosition = containerPos;
+			newContainer.localPosition = containerPos;
 			
 			numberOfContainers += 1;
 			
