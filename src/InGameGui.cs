@@ -160,15 +160,15 @@ public class InGameGui : MonoBehaviour
             GUI.BeginGroup(new Rect(0, 0, Screen.width, 60));
             GUI.Box(new Rect(0, 0, 300, 60), "", topLeft);
             GUI.Box(new Rect(Screen.width - 300, 0, 300, 60), "", topRight);
-            GUI.Label(new Rect(0, 0, 290, 50), RuntimeServices.op_Addition(turnType, GlobalVariables.currentTurn), normalLabelBold);
+            GUI.Label(new Rect(0, 0, 290, 50), turnType + GlobalVariables.currentTurn, normalLabelBold);
             var extraSpace = 0;
             // When there is no loan the money label moves down 14 pixels to fill the space the
             // loan line would use.
             if (GlobalVariables.currentLoan > 0)
-                GUI.Label(new Rect(Screen.width - 260, 20, 100, 20), RuntimeServices.op_Addition("Loan : $", GlobalVariables.currentLoan));
+                GUI.Label(new Rect(Screen.width - 260, 20, 100, 20), "Loan : $" + GlobalVariables.currentLoan);
             else
                 extraSpace = 14;
-            GUI.Label(new Rect(Screen.width - 260, extraSpace, 160, 20), RuntimeServices.op_Addition("Money : $", GlobalVariables.currentFunds));
+            GUI.Label(new Rect(Screen.width - 260, extraSpace, 160, 20), "Money : $" + GlobalVariables.currentFunds);
             GUI.EndGroup();
             if (GUI.Button(bankButton, "$ Bank $")) bankingToggle();
             GUI.Box(new Rect(Screen.width - 300, Screen.height - 60, 300, 60), panel, rightPanel);
@@ -231,14 +231,14 @@ public class InGameGui : MonoBehaviour
                 // funds of 300 the limit is 300.
                 var availableToPay = Mathf.Min(GlobalVariables.currentLoan, GlobalVariables.currentFunds);
                 GUI.Label(new Rect(16, 20, 224, 20), "Bank", normalLabelWhite);
-                GUI.Label(new Rect(16, 68, 224, 20), RuntimeServices.op_Addition("Current Funds: $", GlobalVariables.currentFunds));
-                GUI.Label(new Rect(16, 96, 224, 20), RuntimeServices.op_Addition("Current Loan : $", GlobalVariables.currentLoan));
+                GUI.Label(new Rect(16, 68, 224, 20), "Current Funds: $" + GlobalVariables.currentFunds);
+                GUI.Label(new Rect(16, 96, 224, 20), "Current Loan : $" + GlobalVariables.currentLoan);
                 // The minus and plus buttons keep amountToPay within 0 and availableToPay; the
                 // slider below then clamps it again to the same range.
                 if (GUI.Button(new Rect(16, 148, 20, 20), "", bankingMinus) && amountToPay > 0 && amountToPay <= availableToPay) amountToPay--;
                 // The slider returns a float, so the cast truncates; values are whole dollars.
                 amountToPay = (int)GUI.HorizontalSlider(new Rect(36, 148, 184, 20), (float)amountToPay, (float)0, (float)availableToPay);
-                GUI.Label(new Rect(16, 128, 224, 20), RuntimeServices.op_Addition("$", amountToPay), normalLabelWhite);
+                GUI.Label(new Rect(16, 128, 224, 20), "$" + amountToPay, normalLabelWhite);
                 if (GUI.Button(new Rect(220, 148, 20, 20), "", bankingAdd) && amountToPay >= 0 && amountToPay < availableToPay) amountToPay++;
                 if (GUI.Button(new Rect(16, 170, 100, 30), "None", normalButtonWhite)) amountToPay = 0;
                 if (GUI.Button(new Rect(140, 170, 100, 30), "Max", normalButtonWhite)) amountToPay = availableToPay;
@@ -397,7 +397,7 @@ public class InGameGui : MonoBehaviour
     {
         // Empty title and content together do not show a tooltip, and do not clear an existing
         // one; use clearToolTips for that.
-        if (Extensions.get_length(title) > 0 || Extensions.get_length(content) > 0) {
+        if (title.Length > 0 || content.Length > 0) {
             this.toolTipTitle = title;
             this.toolTipContent = content;
             this.showToolTip = true;

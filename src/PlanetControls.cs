@@ -390,14 +390,11 @@ public class PlanetControls : MonoBehaviour
                         string type =
                             (string)GlobalFunctions.getResourceType(
                                 currentResource.Key);
-                        UnityRuntimeServices.Update(enumerator, currentResource);
                         string buttonText =
                             currentResource.Key + " (" + type.Substring(0, 1) +
                             ")" + " : $" + currentResource.Value + " ea";
-                        UnityRuntimeServices.Update(enumerator, currentResource);
                         int funds = GlobalVariables.currentFunds;
                         int cost = RuntimeServices.UnboxInt32(currentResource.Value);
-                        UnityRuntimeServices.Update(enumerator, currentResource);
                         // Goods whose single unit costs more than current funds show as a plain
                         // label so they cannot be picked.
                         if (funds >= cost)
@@ -409,9 +406,6 @@ public class PlanetControls : MonoBehaviour
                             {
                                 selectedResource =
                                     (string)currentResource.Key;
-                                UnityRuntimeServices.Update(
-                                    enumerator,
-                                    currentResource);
                                 setMaxSellable(selectedResource);
                                 displayResourceWindow = true;
                             }
@@ -702,9 +696,6 @@ public class PlanetControls : MonoBehaviour
                 RuntimeServices.EqualityOperator(resource, "Normal"))
             {
                 selectArray.Push(resource);
-                UnityRuntimeServices.Update(
-                    enumerator,
-                    (object)resource);
             }
         }
 

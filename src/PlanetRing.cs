@@ -25,7 +25,7 @@ public class PlanetRing : MonoBehaviour
         int randIndex =
             UnityEngine.Random.Range(
                 0,
-                Extensions.get_length(ringTextures));
+                ringTextures.Length);
         Texture texture = ringTextures[randIndex];
         this.renderer.material.SetTexture("_MainTex", texture);
         this.renderer.material.color = new Color(

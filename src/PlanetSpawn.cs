@@ -85,7 +85,7 @@ public class PlanetSpawn : MonoBehaviour
             randPlanetTypeIndex =
                 UnityEngine.Random.Range(
                     0,
-                    Extensions.get_length(organicPlanets));
+                    organicPlanets.Length);
             newPlanetType = organicPlanets[randPlanetTypeIndex];
         }
         else if (planetType == "Gem")
@@ -93,7 +93,7 @@ public class PlanetSpawn : MonoBehaviour
             randPlanetTypeIndex =
                 UnityEngine.Random.Range(
                     0,
-                    Extensions.get_length(gemPlanets));
+                    gemPlanets.Length);
             newPlanetType = gemPlanets[randPlanetTypeIndex];
         }
         else if (planetType == "Technology")
@@ -101,7 +101,7 @@ public class PlanetSpawn : MonoBehaviour
             randPlanetTypeIndex =
                 UnityEngine.Random.Range(
                     0,
-                    Extensions.get_length(technologyPlanets));
+                    technologyPlanets.Length);
             newPlanetType = technologyPlanets[randPlanetTypeIndex];
         }
         else if (planetType == "Metal")
@@ -109,7 +109,7 @@ public class PlanetSpawn : MonoBehaviour
             randPlanetTypeIndex =
                 UnityEngine.Random.Range(
                     0,
-                    Extensions.get_length(metalPlanets));
+                    metalPlanets.Length);
             newPlanetType = metalPlanets[randPlanetTypeIndex];
         }
         else if (planetType == "Normal")
@@ -117,7 +117,7 @@ public class PlanetSpawn : MonoBehaviour
             randPlanetTypeIndex =
                 UnityEngine.Random.Range(
                     0,
-                    Extensions.get_length(normalPlanets));
+                    normalPlanets.Length);
             newPlanetType = normalPlanets[randPlanetTypeIndex];
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for the UnityScript and Boo runtimes that the converted scripts call
-// (UnityScript.Lang.Array, Extensions, UnityRuntimeServices; Boo.Lang.Hash, DuckTypedAttribute;
+// (UnityScript.Lang.Array, UnityRuntimeServices; Boo.Lang.Hash, DuckTypedAttribute;
 // Boo.Lang.Runtime.RuntimeServices). No registry serves them; only the called members are here.
 using System;
 using System.Collections;
@@ -39,21 +39,9 @@ namespace UnityScript.Lang
         public System.Array ToBuiltin(Type type) => InnerList.ToArray(type);
     }
 
-    public static class Extensions
-    {
-        public static int get_length(System.Array array) => array.Length;
-
-        public static int get_length(string text) => text.Length;
-    }
-
     public static class UnityRuntimeServices
     {
         public static IEnumerator GetEnumerator(object collection) => ((IEnumerable)collection).GetEnumerator();
-
-        /// <summary>Writes a loop variable back into its collection; the game never changes one, so nothing is written.</summary>
-        public static void Update(IEnumerator enumerator, object newValue)
-        {
-        }
     }
 }
 
@@ -86,7 +74,5 @@ namespace Boo.Lang.Runtime
         }
 
         public static bool EqualityOperator(object lhs, object rhs) => Equals(lhs, rhs);
-
-        public static string op_Addition(string lhs, object rhs) => lhs + rhs;
     }
 }
