@@ -26,7 +26,7 @@ public class BuyAndSell : MonoBehaviour
         Hashtable planetItems = ((PlanetControls)(planet.GetComponent(typeof(PlanetControls)))).currentTurnResourceValues;
         if ((planetItems.ContainsKey(type)))
         {
-            int price = RuntimeServices.UnboxInt32((planetItems[type]));
+            int price = RuntimeServices.UnboxInt32(planetItems[type]);
 
             // For example, 3 units at a price of 20 gives 60.
             int total = ((units) * price);
@@ -44,8 +44,8 @@ public class BuyAndSell : MonoBehaviour
             if (!((cargoEntry) is UnityScript.Lang.Array))
                 cargoEntry = RuntimeServices.Coerce(cargoEntry, typeof(UnityScript.Lang.Array));
             UnityScript.Lang.Array resource = ((UnityScript.Lang.Array)(cargoEntry));
-            int iLevel = RuntimeServices.UnboxInt32((((object)resource[0])));
-            int cLevel = RuntimeServices.UnboxInt32((((object)resource[1])));
+            int iLevel = RuntimeServices.UnboxInt32(resource[0]);
+            int cLevel = RuntimeServices.UnboxInt32(resource[1]);
             // Integer division truncates (7 / 2 gives 3), and units of 0 throws
             // DivideByZeroException.
             int total = ((cLevel) / (units));

@@ -99,19 +99,17 @@ public class CameraControls : MonoBehaviour
 
             float tempY = ((transform.GetChild(0).localPosition.y) + ((Time.deltaTime) * (1)));
 
-            Vector3 tempScaleY = transform.GetChild(0).localPosition;
-            tempScaleY.y = tempY;
-            transform.GetChild(0).localPosition = tempScaleY;
+            Vector3 tempPositionY = transform.GetChild(0).localPosition;
+            tempPositionY.y = tempY;
+            transform.GetChild(0).localPosition = tempPositionY;
 
         }
         else
             if (!(((Camera.main.orthographicSize) < (startCameraSize))))
             {
-                int tempY = 0;
-
-                Vector3 tempScaleY = transform.GetChild(0).localPosition;
-                tempScaleY.y = tempY;
-                transform.GetChild(0).localPosition = tempScaleY;
+                Vector3 tempPositionY = transform.GetChild(0).localPosition;
+                tempPositionY.y = 0;
+                transform.GetChild(0).localPosition = tempPositionY;
 
                 Camera.main.orthographicSize = startCameraSize;
 
@@ -130,17 +128,13 @@ public class CameraControls : MonoBehaviour
 
                 // Backdrop scale snaps to 5 and y to 0, not to recorded values, so the backdrop's
                 // scene setup must use these.
-                int tempZ = 5;
-
                 Vector3 tempScaleZ = transform.GetChild(0).localScale;
-                tempScaleZ.z = tempZ;
+                tempScaleZ.z = 5;
                 transform.GetChild(0).localScale = tempScaleZ;
 
 
-                int tempX = 5;
-
                 Vector3 tempScaleX = transform.GetChild(0).localScale;
-                tempScaleX.x = tempX;
+                tempScaleX.x = 5;
                 transform.GetChild(0).localScale = tempScaleX;
 
             }
@@ -174,9 +168,9 @@ public class CameraControls : MonoBehaviour
 
             float tempY = ((transform.GetChild(0).localPosition.y) - ((Time.deltaTime) * (1)));
 
-            Vector3 tempScaleY = transform.GetChild(0).localPosition;
-            tempScaleY.y = tempY;
-            transform.GetChild(0).localPosition = tempScaleY;
+            Vector3 tempPositionY = transform.GetChild(0).localPosition;
+            tempPositionY.y = tempY;
+            transform.GetChild(0).localPosition = tempPositionY;
         }
         else
         {
@@ -227,12 +221,7 @@ public class CameraControls : MonoBehaviour
 	/// </summary>
 	public virtual bool isZooming()
 	{
-		int zoomingFlag;
-		if (((zooming) == "none"))
-			zoomingFlag = 0;
-		else
-			zoomingFlag = 1;
-		return ((zoomingFlag) != 0);
+		return zooming != "none";
 	}
 
 	public virtual bool isZoomed()

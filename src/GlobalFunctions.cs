@@ -263,7 +263,7 @@ public class GlobalFunctions : MonoBehaviour
     {
         var localResourceType = getResourceType(resource);
 
-        return Boo.Lang.Runtime.RuntimeServices.EqualityOperator(localResourceType, resourceType) ? true : false;
+        return Boo.Lang.Runtime.RuntimeServices.EqualityOperator(localResourceType, resourceType);
     }
 
     public static void updateFunds(int amount)
@@ -475,7 +475,7 @@ public class GlobalFunctions : MonoBehaviour
         // with a chance of 30 in 100.
         var number = Random.Range(1, 101);
 
-        return (number > percent) ? false : true;
+        return number <= percent;
     }
 
     public static void setAudioMute(bool setTo)

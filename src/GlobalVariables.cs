@@ -104,7 +104,7 @@ public class GlobalVariables : MonoBehaviour
         resources = new UnityScript.Lang.Array() { "Scrap", "Iron", "Wood", "Crystal", "Gold", "Siliumantite", "Food", "Nano Bots", "Amandamite", "Oxygen", "Palatium", "Ship Engines" };
         // Every key must also appear in resources and hold {min, max, type} with min below max;
         // randomResourceValue reads index 0 and 1 as integers.
-        Hashtable tempHash = (Hashtable) new Boo.Lang.Hash();
+        Hashtable tempHash = new Boo.Lang.Hash();
         // Prices climb roughly down the list, so Ship Engines at 16000 to 45000 is the costliest
         // and Scrap at 50 to 120 the cheapest.
         tempHash.Add("Scrap", new object[] {50, 120, "Technology"});

@@ -111,7 +111,7 @@ public class InGameGui : MonoBehaviour
         }
         // The E shortcut follows the same rules as the End Turn button: not paused, level not
         // completed, no turn already ending, not the last turn, and every ship has a new target.
-        if (eKey && !GlobalVariables.paused && !GlobalVariables.endTurn && !lastTurn && !RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") && GlobalFunctions.checkAllShipsNewTarget())
+        if (eKey && !GlobalVariables.paused && !GlobalVariables.endTurn && !lastTurn && !RuntimeServices.EqualityOperator(GlobalVariables.levelStatus, "completed") && GlobalFunctions.checkAllShipsNewTarget())
         {
             if (checkNoCargoWarning())
             {
@@ -176,7 +176,7 @@ public class InGameGui : MonoBehaviour
             // button to End Game; lastTurn is never reset within this component.
             if (GlobalVariables.currentTurn == 0 && GlobalVariables.gameMode > 0) lastTurn = true;
             if (!GlobalVariables.endTurn && !lastTurn)
-                if (GlobalFunctions.checkAllShipsNewTarget() != false) {
+                if (GlobalFunctions.checkAllShipsNewTarget()) {
                     // The target check is repeated after the click because the button only reports
                     // the click, and ship state may change between frames.
                     if (GUI.Button(turnButton, "End Turn") && GlobalFunctions.checkAllShipsNewTarget()) {
@@ -237,7 +237,7 @@ public class InGameGui : MonoBehaviour
                 // slider below then clamps it again to the same range.
                 if (GUI.Button(new Rect(16, 148, 20, 20), "", bankingMinus) && amountToPay > 0 && amountToPay <= availableToPay) amountToPay--;
                 // The slider returns a float, so the cast truncates; values are whole dollars.
-                amountToPay = (int)GUI.HorizontalSlider(new Rect(36, 148, 184, 20), (float)amountToPay, (float)0, (float)availableToPay);
+                amountToPay = (int)GUI.HorizontalSlider(new Rect(36, 148, 184, 20), amountToPay, 0, availableToPay);
                 GUI.Label(new Rect(16, 128, 224, 20), "$" + amountToPay, normalLabelWhite);
                 if (GUI.Button(new Rect(220, 148, 20, 20), "", bankingAdd) && amountToPay >= 0 && amountToPay < availableToPay) amountToPay++;
                 if (GUI.Button(new Rect(16, 170, 100, 30), "None", normalButtonWhite)) amountToPay = 0;
@@ -259,7 +259,7 @@ public class InGameGui : MonoBehaviour
             Rect restartButton, menuButton;
             // Pause menu for an unfinished level; the menuMoving clause keeps the panel drawn
             // while it slides up after Resume.
-            if (GlobalVariables.paused && !RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") || menuMoving && menuDir == "up") {
+            if (GlobalVariables.paused && !RuntimeServices.EqualityOperator(GlobalVariables.levelStatus, "completed") || menuMoving && menuDir == "up") {
                 GUI.BeginGroup(new Rect(guiCenterX - 128, groupTop, 256, 256));
                 var resumeButton = new Rect(53, 26, 150, 60);
                 restartButton = new Rect(53, 100, 150, 60);
@@ -280,7 +280,7 @@ public class InGameGui : MonoBehaviour
                 }
                 GUI.EndGroup();
             }
-            else if (GlobalVariables.paused && RuntimeServices.EqualityOperator((object) GlobalVariables.levelStatus, (object) "completed") || menuMoving && menuDir == "up") {
+            else if (GlobalVariables.paused && RuntimeServices.EqualityOperator(GlobalVariables.levelStatus, "completed") || menuMoving && menuDir == "up") {
                 restartButton = new Rect(53, 100, 150, 60);
                 quitButton = new Rect(53, 174, 150, 60);
                 GUI.BeginGroup(new Rect(guiCenterX - 128, groupTop, 256, 256));
@@ -326,7 +326,7 @@ public class InGameGui : MonoBehaviour
     {
         // The warning only applies while unpaused, when the cargo warning setting is on, and when
         // at least one ship has no cargo.
-        return ((GlobalVariables.paused == false) && GlobalFunctions.getCargoWarning() && !GlobalFunctions.checkAllShipsHaveCargo()) != false;
+        return !GlobalVariables.paused && GlobalFunctions.getCargoWarning() && !GlobalFunctions.checkAllShipsHaveCargo();
     }
 
     public virtual void moveMenu()

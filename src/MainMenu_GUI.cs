@@ -128,7 +128,7 @@ public class MainMenu_GUI : MonoBehaviour
 			
 			GUI.Label(new Rect(Screen.width-100,Screen.height-40,100,60), ("Version :" + GlobalVariables.gameVersion));
 			//main panel
-			GUI.BeginGroup(new Rect(Screen.width/2 - 512/2,Screen.height/2 - 512/2,512,512));
+			GUI.BeginGroup(new Rect(screenMidX - 512/2,screenMidY - 512/2,512,512));
 			if( !settings && !highScores){
 				GUI.Box(new Rect(0,0,512,512), string.Empty, normalPanel);
 

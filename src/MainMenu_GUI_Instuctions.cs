@@ -69,7 +69,7 @@ public class MainMenu_GUI_Instuctions : MonoBehaviour
 		GUIStyle normalButton = GUI.skin.GetStyle("normalButton");
 		GUIStyle normalLabel = GUI.skin.GetStyle("normalLabel");
 		
-		GUI.BeginGroup(new Rect(Screen.width/2 - 768/2,Screen.height/2 - 512/2,768,512));
+		GUI.BeginGroup(new Rect(screenMidX - 768/2,screenMidY - 512/2,768,512));
 		GUI.Box(new Rect(0,0,768,512), string.Empty, panel);
 		//large texture holder
 		GUI.DrawTexture(new Rect(180,73,548,320),currentTexture,ScaleMode.ScaleToFit, true, 1.71f);

@@ -193,13 +193,13 @@ public class PlanetControls : MonoBehaviour
         if (rotateDir)
         {
             transform.Rotate(
-                -Vector3.up * (float)(rotateSpeed * Time.deltaTime),
+                -Vector3.up * (rotateSpeed * Time.deltaTime),
                 Space.World);
         }
         else
         {
             transform.Rotate(
-                Vector3.up * (float)(rotateSpeed * Time.deltaTime),
+                Vector3.up * (rotateSpeed * Time.deltaTime),
                 Space.World);
         }
 
@@ -360,7 +360,7 @@ public class PlanetControls : MonoBehaviour
             GUI.BeginGroup(
                 new Rect(
                     20,
-                    Screen.height / 2 - 128,
+                    centerHeightRes - 128,
                     256,
                     256 + 30));
             if (!displayResourceWindow)
@@ -491,8 +491,7 @@ public class PlanetControls : MonoBehaviour
                                                            selectedResource,
                                                            amountToSell,
                                                            salePrice);
-                        bool bought =
-                            GlobalFunctions.buyResources(salePrice);
+                        GlobalFunctions.buyResources(salePrice);
                         displayResourceWindow = false;
                         resetSellingData();
                         ((InGameGui)
@@ -527,8 +526,8 @@ public class PlanetControls : MonoBehaviour
                 // is left out by name match.
                 GUI.BeginGroup(
                     new Rect(
-                        Screen.width / 2 - 128,
-                        Screen.height / 2 - 128,
+                        centerWidthRes - 128,
+                        centerHeightRes - 128,
                         256,
                         256));
                 Rect rectangle =
@@ -597,19 +596,17 @@ public class PlanetControls : MonoBehaviour
                 currentTurnResourceValues[selectedResource]);
         int funds = GlobalVariables.currentFunds;
         // funds / costOfOne is already integer division, so the floor has no further effect.
-        int maxAffordable = Mathf.FloorToInt((float)(funds / costOfOne));
+        int maxAffordable = Mathf.FloorToInt(funds / costOfOne);
         int availableSpace =
             ((ShipControls)dockedShip.GetComponent(
                 typeof(ShipControls))).availableSpace();
-        int max2 = Mathf.Min(availableSpace, maxAffordable);
-        maxSellable = max2;
+        maxSellable = Mathf.Min(availableSpace, maxAffordable);
     }
 
     public virtual void resetSellingData()
     {
         amountToSell = 0;
         selectedResource = null;
-        return;
     }
 
     /// <summary>
@@ -620,8 +617,6 @@ public class PlanetControls : MonoBehaviour
     {
         if (RuntimeServices.EqualityOperator(action, "new") && currentTurnResourceValues.Count == 0)
         {
-            UnityScript.Lang.Array myResources = GlobalVariables.resources;
-            Hashtable myResourceValues = GlobalVariables.resourceValues;
             int addCap =
                 UnityEngine.Random.Range(
                     1,
@@ -651,10 +646,6 @@ public class PlanetControls : MonoBehaviour
                 int resourceValue =
                     GlobalFunctions.randomResourceValue(randResource);
                 int baseValue = resourceValue;
-                object valuesObject = GlobalVariables.resourceValues[randResource];
-                if (!(valuesObject is UnityScript.Lang.Array))
-                    valuesObject = RuntimeServices.Coerce(valuesObject, typeof(UnityScript.Lang.Array));
-                UnityScript.Lang.Array values = (UnityScript.Lang.Array)valuesObject;
                 if (GlobalFunctions.isResourceType(
                         randResource,
                         currentSeekingResource))
@@ -666,8 +657,6 @@ public class PlanetControls : MonoBehaviour
                 isNew = false;
             }
         }
-
-        return;
     }
 
     [Boo.Lang.DuckTyped]
@@ -764,8 +753,7 @@ public class PlanetControls : MonoBehaviour
             int randPlanetIndex = UnityEngine.Random.Range(0, length);
             planetName =
                 (string)GlobalVariables.currentPlanetNames[randPlanetIndex];
-            ((System.Collections.CollectionBase)
-                GlobalVariables.currentPlanetNames).RemoveAt(randPlanetIndex);
+            GlobalVariables.currentPlanetNames.RemoveAt(randPlanetIndex);
         }
         else
             planetName = PlayerPrefs.GetString("HomePlanetName");

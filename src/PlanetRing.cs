@@ -38,7 +38,7 @@ public class PlanetRing : MonoBehaviour
     public virtual void Update()
     {
         transform.Rotate(
-            Vector3.up * (float)(rotateSpeed * Time.deltaTime),
+            Vector3.up * (rotateSpeed * Time.deltaTime),
             Space.World);
     }
 

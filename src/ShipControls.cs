@@ -95,9 +95,7 @@ public class ShipControls : MonoBehaviour {
 					// The route line is shown through three points: the ship, the hover point above
 					// the target at height 2, and the target planet's centre.
 					path.SetPosition(0, transform.position);
-					var targetpos = targetPosition;
-					
-					path.SetPosition(1, targetpos);
+					path.SetPosition(1, targetPosition);
 					path.SetPosition(2, target.transform.position);
 					turnPathOn(true);
 					
@@ -240,8 +238,7 @@ public class ShipControls : MonoBehaviour {
 	/// </summary>
 	public virtual Vector3 pointInPath (Vector3 startPos,Vector3 endPos,float distance){
 		var dir = endPos - startPos;
-		var a = startPos + Vector3.Normalize(dir) * distance;
-    	return a;
+		return startPos + Vector3.Normalize(dir) * distance;
 	}
 	
 	public virtual void turnPathOn (bool on){
@@ -296,7 +293,7 @@ public class ShipControls : MonoBehaviour {
 				var rectClose = new Rect(10,256,100,30);
 				var rectUpgrade = new Rect(146,256,100,30);
 			
-				GUI.BeginGroup (new Rect (Screen.width-276, Screen.height/2-128, 256, 286));
+				GUI.BeginGroup (new Rect (Screen.width-276, yPos-128, 256, 286));
 				if (displayWindow == "ShipDetails") {
 				
 					GUI.Box (rectLevel, "Ship : " + shipName);
@@ -622,7 +619,7 @@ public class ShipControls : MonoBehaviour {
 		foreach (Transform childTransform in transform){
 			if (childTransform.tag == "ShipContainer") {
 				var child = childTransform.gameObject.GetComponent<ShipContainerControls>();
-				if (child.GetComponent<ShipContainerControls>().isNew) {
+				if (child.isNew) {
 					Destroy(childTransform.gameObject);
 					totalCargoSpace -= 20;
 					containerCosts -= baseContainerCost*numberOfContainers;
