@@ -535,32 +535,31 @@ public class GlobalFunctions : MonoBehaviour
 
     public static bool isPlayerType(string playerType)
     {
-        var thisPlayerType = playerType;
         var isPlayerType = false;
 
         // Unknown player type strings fall through and return false.
-        if (thisPlayerType == "Web")
+        if (playerType == "Web")
         {
             if (UnityEngine.Application.platform == RuntimePlatform.WindowsWebPlayer || UnityEngine.Application.platform == RuntimePlatform.OSXWebPlayer || UnityEngine.Application.platform == RuntimePlatform.NaCl)
             {
                 isPlayerType = true;
             }
         }
-        else if (thisPlayerType == "Phone")
+        else if (playerType == "Phone")
         {
             if (UnityEngine.Application.platform == RuntimePlatform.IPhonePlayer || UnityEngine.Application.platform == RuntimePlatform.Android)
             {
                 isPlayerType = true;
             }
         }
-        else if (thisPlayerType == "Desktop")
+        else if (playerType == "Desktop")
         {
             if (UnityEngine.Application.platform == RuntimePlatform.WindowsPlayer || UnityEngine.Application.platform == RuntimePlatform.OSXPlayer || UnityEngine.Application.platform == RuntimePlatform.LinuxPlayer)
             {
                 isPlayerType = true;
             }
         }
-        else if (thisPlayerType == "Editor")
+        else if (playerType == "Editor")
         {
             if (UnityEngine.Application.platform == RuntimePlatform.OSXEditor || UnityEngine.Application.platform == RuntimePlatform.WindowsEditor)
             {

@@ -462,7 +462,6 @@ public class ShipControls : MonoBehaviour {
 	public virtual int averageCost (string type) {
 	
 		// Integer division: 250 paid over 3 units gives 83 each.
-		var array = shipCargo[type] as IList;
 		var currentAmount = maxSellable(type);
 		var currentTotal = currentTotalValue(type);
 		
